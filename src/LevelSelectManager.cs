@@ -74,11 +74,16 @@ public class LevelSelectManager : MonoBehaviour {
 			listOfLevels [5].transform.parent.Find ("LockImage/Klapa").GetComponent<Image> ().enabled = false;
 		}
 
-		// Index 7 has an unlock test in SelectCharacter but its overlay is not hidden here.
 		if (GlobalVariables.characterLocks [6] == "tatko" || GlobalVariables.allLevelsOwned || PlayerPrefs.GetString("svinivoi") == "jeste") // provera da li je tatko unlocked logikom, video ili svi unlockovani
 		{
 			listOfLevels [6].transform.parent.Find ("LockImage").GetComponent<Image> ().enabled = false;
 			listOfLevels [6].transform.parent.Find ("LockImage/Klapa").GetComponent<Image> ().enabled = false;
+		}
+
+		if (GlobalVariables.characterLocks [7] == "ratko" || GlobalVariables.allLevelsOwned || PlayerPrefs.GetString("svinivoi") == "jeste")
+		{
+			listOfLevels [7].transform.parent.Find ("LockImage").GetComponent<Image> ().enabled = false;
+			listOfLevels [7].transform.parent.Find ("LockImage/Klapa").GetComponent<Image> ().enabled = false;
 		}
 	}
 	#region Clicks
