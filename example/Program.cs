@@ -35,7 +35,7 @@ public static class Program
 	{
 		string[] words = line.Split(' ');
 		string arg = words.Length == 2 ? words[1] : "";
-		GameObject characters = GameObject.Find("LevelSelectManager"), shop = GameObject.Find("ShopManager");
+		GameObject characters = GameObject.Find("LevelSelectManager"), shop = GameObject.Find("ShopManager"), tool = GameObject.Find("FillingTool"), star = GameObject.Find(arg);
 		int n;
 		float seconds;
 		if (words[0] == "select" && characters != null && int.TryParse(arg, out n))
@@ -52,6 +52,27 @@ public static class Program
 			Application.LoadLevel(arg);
 		else if (words[0] == "wait" && float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds) && seconds >= 0)
 			Engine.Run(seconds);
+		else if (words[0] == "tooth" && tool != null && int.TryParse(arg, out n) && n >= 0 && n < fillingWindows.Length)
+		{
+			tool.GetComponent<HoldItemOverItem>().activeGameobject = tool.GetComponent<HoldItemOverItem>().targetItems[n];
+			GameObject.Find("Canvas").GetComponent<MenuManager>().ShowPopUpMenu(fillingWindows[n]);
+		}
+		else if (line == "press" || line == "release")
+		{
+			Input.buttonDown = Input.button = line == "press";
+			Input.buttonUp = !Input.button;
+			Engine.Frame();
+			Input.buttonDown = Input.buttonUp = false;
+		}
+		else if (words[0] == "over" && star != null && star.tag == "Star")
+		{
+			// The finger moves onto the star; the physics reports a touch where the game's object has followed it.
+			Input.mousePosition = star.transform.position;
+			Engine.Frame();
+			GameObject finger = star.transform.parent.Find("ToothFillingGame").gameObject;
+			if (finger.transform.position.Equals(star.transform.position))
+				Engine.SendMessage(finger, "OnTriggerEnter2D", star.GetComponent<Collider2D>());
+		}
 		else if (line == "show")
 			foreach (GameObject go in Engine.objects.Where(go => go.transform.parent == null))
 				Show(go.transform, "");
@@ -76,6 +97,8 @@ public static class Program
 				line += " button" + (button.enabled ? "" : " disabled") + (button.interactable ? "" : " not interactable");
 			if (c is Text text)
 				line += " text \"" + text.text + "\"";
+			if (c is HoldItemOverItem item)
+				line += " items done " + string.Join(",", item.itemsDone);
 			if (c is GraphicRaycaster raycaster)
 				line += " taps " + (raycaster.enabled ? "on" : "off");
 		}
@@ -176,5 +199,45 @@ public static class Program
 		GameObject canvas = new GameObject("Canvas");
 		canvas.AddComponent<MenuManager>();
 		Sounds();
+		Camera.main = new GameObject("Main Camera").AddComponent<Camera>();
+		LevelManager levelManager = new GameObject("LevelManager").AddComponent<LevelManager>();
+		levelManager.phaseQuestsCompleted = new int[1];
+		levelManager.phaseQuestsCount = new[] { 1 };
+		levelManager.successParticleHolder = Make("SuccessParticle", levelManager.gameObject);
+		levelManager.successParticleHolder.AddComponent<ParticleSystem>();
+
+		HoldItemOverItem tool = Make("FillingTool", canvas).AddComponent<HoldItemOverItem>();
+		tool.gameObject.AddComponent<ItemDragScript>();
+		tool.targetItems = new List<GameObject> { Make("Tooth0", canvas), Make("Tooth1", canvas) };
+		tool.itemsDone = new bool[2];
+		tool.finishedUsingItemMarkHolder = Make("DoneMark", tool.gameObject);
+		tool.finishedUsingItemMarkHolder.AddComponent<Animator>();
+		fillingWindows = new GameObject[2];
+		for (int n = 0; n < 2; n++)
+		{
+			GameObject window = fillingWindows[n] = Popup("FillingWindow" + n, canvas);
+			window.AddComponent<ItemGame>();
+			ToothFillingGame game = Make("ToothFillingGame", window).AddComponent<ToothFillingGame>();
+			game.itemForThisGame = tool;
+			game.stars = new GameObject[6];
+			for (int i = 0; i < 6; i++)
+			{
+				GameObject star = game.stars[i] = Make("Star" + (i + 1), window);
+				star.tag = "Star";
+				star.AddComponent<CanvasGroup>();
+				star.AddComponent<Collider2D>();
+				star.transform.position = new Vector3(100 + 50 * i, 200 + 30 * (i % 2), 0);
+			}
+			game.fillingAnimationHolder = Make("FillingAnimation", window).AddComponent<Animator>();
+			Make("CariesPS", game.fillingAnimationHolder.gameObject).AddComponent<ParticleSystem>();
+			game.holeInToothImageHolder = Make("HoleInTooth", window).AddComponent<Image>();
+			game.closeFillingWindowButton = Make("CloseButton", window).AddComponent<Button>();
+			game.closeButtonFinishedAnimationHolder = Make("CloseButtonFinished", window);
+			game.closeButtonFinishedAnimationHolder.SetActive(false);
+			game.tutorialHolder = Make("Tutorial", window);
+			Make("Hint", game.tutorialHolder).AddComponent<Animator>();
+			game.tutorialHolder.SetActive(false);
+			window.SetActive(false);
+		}
 	}
 }
