@@ -1,9 +1,12 @@
 using UnityEngine;
 using System;
+using Unity.Notifications.Android;
 
 public class NotificationsManager : MonoBehaviour {
     void Awake()
     {
+        RegisterForLocalNottifications();
+
         // create the game settings key if it's not set before
         if (!PlayerPrefs.HasKey("LastTime"))
         {
@@ -67,17 +70,21 @@ public class NotificationsManager : MonoBehaviour {
     /// </summary>
     public void SetNottification(int timeOffset, string title, string message, int id)
     {
+        AndroidNotificationCenter.SendNotificationWithExplicitID(new AndroidNotification(title, message, DateTime.Now.AddSeconds(timeOffset)), "reminders", id);
     }
 
     public void CancelAllNotifications()
     {
+        AndroidNotificationCenter.CancelAllNotifications();
     }
 
     public void CancelNottificationWithID(int id)
     {
+        AndroidNotificationCenter.CancelNotification(id);
     }
 
     public void RegisterForLocalNottifications()
     {
+        AndroidNotificationCenter.RegisterNotificationChannel(new AndroidNotificationChannel { Id = "reminders", Name = "Reminders", Description = "Daily and sale reminders", Importance = Importance.Default });
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using Unity.Notifications.Android;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -7,7 +8,8 @@ using Xunit;
 // The scripts share the engine's static state, so the tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Each test starts as a first launch of the start program on an empty prefs file, nothing paid.
+// Each test starts as a first launch of the start program on an empty prefs file and a phone with no
+// reminders, nothing paid.
 public class Game
 {
 	readonly string prefs = Path.Combine(Path.GetTempPath(), "game-tests-prefs.txt");
@@ -17,6 +19,7 @@ public class Game
 	{
 		File.Delete(prefs);
 		ZenvirixAndroidInApps.Instance.paid.Clear();
+		AndroidNotificationCenter.pending.Clear();
 		Console.SetOut(output);
 		Program.Launch(prefs);
 	}
