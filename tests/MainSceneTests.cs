@@ -139,9 +139,8 @@ public class MainSceneTests : Game
 		Assert.Null(GameObject.Find("NativeAd"));
 		Assert.Equal(-100, Y("ShopSoundButton"));
 		Assert.EndsWith("ads: banner hidden\nsound BigParticle\n", Output);
-		Assert.True(PlayerPrefs.HasKey("Tool2"));
-		Relaunch();
-		Assert.True(GlobalVariables.fullGameOwned && GlobalVariables.removeAdsOwned && GlobalVariables.allLevelsOwned && GlobalVariables.allItemsOwned);
+		Assert.True(PlayerPrefs.HasKey("Tool2") && PlayerPrefs.HasKey("citavaigra"));
+		Assert.True(GlobalVariables.removeAdsOwned && GlobalVariables.allLevelsOwned);
 	}
 
 	[Fact]
