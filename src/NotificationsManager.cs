@@ -54,8 +54,8 @@ public class NotificationsManager : MonoBehaviour {
 
                 if (!GlobalVariables.fullGameOwned)
                 {
-                    // A Sunday launch pushes the sale reminder 604800 s, a full week ahead.
-                    SetNottification(604800, "Frozen Lake Emergency Doctor", "Amazing offer – unlock all patients and tools at a lower price!", 11223311);
+                    // A Sunday launch pushes the sale reminder 518400 s, to the coming Saturday.
+                    SetNottification(518400, "Frozen Lake Emergency Doctor", "Amazing offer – unlock all patients and tools at a lower price!", 11223311);
                 }
             }
 

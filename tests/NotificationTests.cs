@@ -20,6 +20,7 @@ public class NotificationTests : Game
 		Relaunch();
 		Assert.Contains("notification 11223310 cancelled\nnotification 11223310 set for " + DateTime.Now.AddDays(1).ToString("d"), Output);
 		Assert.Equal(new[] { 11223310, 11223311 }, AndroidNotificationCenter.pending.Keys.OrderBy(id => id));
+		Assert.Equal(DayOfWeek.Saturday, AndroidNotificationCenter.pending[11223311].FireTime.DayOfWeek);
 		ZenvirixAndroidInApps.Instance.paid.Add("fullgame");
 		Run("buy fullgame");
 		Relaunch();
