@@ -122,8 +122,7 @@ public class ToothFillingGame : MonoBehaviour
         Destroy(fillingAnimationHolder.transform.Find("CariesPS").gameObject);
         fillingAnimationHolder.Play("CariesExplode", 0, 0f);
         // activeGameobject must be in targetItems, or IndexOf gives -1 and the indexer throws.
-        int num = itemForThisGame.targetItems.IndexOf(itemForThisGame.activeGameobject);
-        itemForThisGame.itemsDone[num] = true;
+        itemForThisGame.itemsDone[itemForThisGame.targetItems.IndexOf(itemForThisGame.activeGameobject)] = true;
         if (itemForThisGame.CheckIfAllItemsAreFinished())
         {
             // The phase quest count rises only once every item of this tool is done.
@@ -134,7 +133,7 @@ public class ToothFillingGame : MonoBehaviour
                 LevelManager.levelManager.successParticleHolder.GetComponent<ParticleSystem>().Play();
             }
         }
-        holeInToothImageHolder.GetComponent<Image>().enabled = false;
+        holeInToothImageHolder.enabled = false;
         yield return new WaitForSeconds(2f);
         closeFillingWindowButton.interactable = true;
         closeButtonFinishedAnimationHolder.SetActive(true);
@@ -159,7 +158,7 @@ public class ToothFillingGame : MonoBehaviour
         }
         if (Input.GetMouseButton(0) && !gameWon && isHoldingFingerDown)
         {
-            base.transform.position = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+            transform.position = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         }
         if (Input.GetMouseButtonUp(0) && !gameWon)
         {
