@@ -20,7 +20,7 @@ public class Menu : MonoBehaviour
         //Initialize RectTransform
         RectTransform rectTrans = GetComponent<RectTransform>();
         // Zeroing both offsets makes the panel fill its anchors.
-        rectTrans.offsetMin = rectTrans.offsetMax = (new Vector2(0, 0));
+        rectTrans.offsetMin = rectTrans.offsetMax = Vector2.zero;
 	}
 
 	public void ResetObject (){

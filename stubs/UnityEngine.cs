@@ -191,6 +191,7 @@ namespace UnityEngine
 	public struct Vector2
 	{
 		public float x, y;
+		public static Vector2 zero { get { return new Vector2(0, 0); } }
 
 		public Vector2(float x, float y)
 		{
